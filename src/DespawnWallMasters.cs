@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class DespawnWallMasters : MonoBehaviour
+{
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")//Despawn WallMasters
+        {
+            // Wall masters are only hidden and made intangible. Their scripts keep running and
+            // their velocity is left as it is.
+            GameObject[] wallmasters = GameObject.FindGameObjectsWithTag("WallMaster");
+            foreach (GameObject wall in wallmasters)
+            {
+                wall.GetComponent<BoxCollider>().enabled = false;
+                wall.GetComponent<SpriteRenderer>().enabled = false;
+            }
+        }
+    }
+}

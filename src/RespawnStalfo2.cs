@@ -1,0 +1,28 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RespawnStalfo2 : MonoBehaviour {
+	private void OnTriggerEnter(Collider other){
+		if (other.tag == "Player") {
+			StartCoroutine ("Respawn");
+		}
+	}
+
+	private IEnumerator Respawn(){
+		// Waits 2.5 s so enemies reappear after the room transition.
+		yield return new WaitForSecondsRealtime (2.5f);
+		GameObject[] stalfos = GameObject.FindGameObjectsWithTag ("Stalfo");
+		foreach (GameObject stalfo in stalfos) {
+			// Re-enables Stalfos inside x 35 to 46, y 23 to 31, with 0.01 tolerance on the bounds.
+			if (stalfo.transform.position.x < 46.01f && stalfo.transform.position.x > 34.99f && stalfo.transform.position.y < 31.01f) {
+				if (stalfo.transform.position.y > 22.99f) {
+					stalfo.GetComponent<SpriteRenderer> ().enabled = true;
+					stalfo.GetComponent<MoveRandomly> ().enabled = true;
+					stalfo.GetComponent<BoxCollider> ().enabled = true;
+				}
+			}
+		}
+		StopCoroutine ("Respawn");
+	}
+}
