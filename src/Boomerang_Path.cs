@@ -151,11 +151,11 @@ public class Boomerang_Path : MonoBehaviour {
 			if(inv != null) {
 				if(SceneManager.GetActiveScene().name == "SurvivalMode") {
 					// Hearts restore 2 life, capped at max: at max minus 1 only 1 is added, at max
-					// nothing. Survival mode takes its cap from ZombieHealth, other scenes from
+					// nothing. Survival mode takes its cap from Health, other scenes from
 					// Collector.
 					if (inv.return_Life() 
-						< GameObject.Find("Player").GetComponent<ZombieHealth>().maxHealth) {
-						if( inv.return_Life() == GameObject.Find("Player").GetComponent<ZombieHealth>().maxHealth - 1 ) {
+						< GameObject.Find("Player").GetComponent<Health>().maxHealth) {
+						if( inv.return_Life() == GameObject.Find("Player").GetComponent<Health>().maxHealth - 1 ) {
 							inv.add_Life(1);
 						} else {
 							inv.add_Life(2);

@@ -11,10 +11,10 @@ public class Potion : MonoBehaviour
     {
 
         // The check uses the Player's maximum health, but the loop below uses the one on this
-        // object, so both need a ZombieHealth.
-        if (Input.GetKeyDown("z") && inv.return_Life() < GameObject.Find("Player").GetComponent<ZombieHealth>().maxHealth)
+        // object, so both need a Health.
+        if (Input.GetKeyDown("z") && inv.return_Life() < GameObject.Find("Player").GetComponent<Health>().maxHealth)
         {
-            while (inv.return_Life() < gameObject.GetComponent<ZombieHealth>().maxHealth)
+            while (inv.return_Life() < gameObject.GetComponent<Health>().maxHealth)
             {
                 inv.add_Life(1);
             }

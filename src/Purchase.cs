@@ -107,8 +107,8 @@ public class Purchase : MonoBehaviour {
 			if (anim.GetComponent<SpriteRenderer> ().sprite == healthIncrease) {
 				// Raises the maximum by 2, then refills life one point at a time up to the new
 				// maximum.
-				GameObject.Find ("Player").GetComponent<ZombieHealth> ().maxHealth = GameObject.Find ("Player").GetComponent<ZombieHealth> ().maxHealth + 2;
-				while (inv.return_Life () < GameObject.Find ("Player").GetComponent<ZombieHealth> ().maxHealth) {
+				GameObject.Find ("Player").GetComponent<Health> ().maxHealth = GameObject.Find ("Player").GetComponent<Health> ().maxHealth + 2;
+				while (inv.return_Life () < GameObject.Find ("Player").GetComponent<Health> ().maxHealth) {
 					inv.add_Life (1);
 				}
 			}

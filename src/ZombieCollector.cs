@@ -51,8 +51,8 @@ public class ZombieCollector : MonoBehaviour {
 		if(collide.tag == "heart"){
 			// Hearts heal 2, or 1 when one below maxHealth, so life never passes the max; a heart
 			// at full health is still used up.
-			if(inv != null && inv.return_Life () < gameObject.GetComponent<ZombieHealth> ().maxHealth){
-				if(inv.return_Life() == gameObject.GetComponent<ZombieHealth> ().maxHealth - 1){
+			if(inv != null && inv.return_Life () < gameObject.GetComponent<Health> ().maxHealth){
+				if(inv.return_Life() == gameObject.GetComponent<Health> ().maxHealth - 1){
 					inv.add_Life (1);
 				}else{
 					inv.add_Life (2);
