@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's physics (not the engine itself): no gravity, no forces. Each
 // frame every Rigidbody moves by its velocity; a solid move into another solid collider is
-// stopped short; boxes are tested in x and y; trigger and collision messages follow.
+// stopped where the two touch; boxes are tested in x and y; trigger and collision messages follow.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,9 +63,8 @@ namespace UnityEngine
     {
         private const float Skin = 1e-4f;
         private static Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool>();
-        private static readonly HashSet<(Collider, Collider)> blocked = new HashSet<(Collider, Collider)>();
 
-        internal static void Reset() { contacts.Clear(); blocked.Clear(); }
+        internal static void Reset() { contacts.Clear(); }
 
         private static bool Active(Collider c) => c != null && c.enabled && c.gameObject.InScene && c.gameObject.activeInHierarchy
             && (c.attachedRigidbody is not Rigidbody rb || rb.detectCollisions);
@@ -76,12 +75,19 @@ namespace UnityEngine
             return Math.Abs(d.x) < ha.x + hb.x - Skin && Math.Abs(d.y) < ha.y + hb.y - Skin;
         }
 
+        // Solid colliders are in contact while they overlap or touch along a side.
+        private static bool Touching(Collider a, Collider b)
+        {
+            Vector3 d = a.Center - b.Center, ha = a.HalfSize, hb = b.HalfSize;
+            float gx = Math.Abs(d.x) - ha.x - hb.x, gy = Math.Abs(d.y) - ha.y - hb.y;
+            return gx < Skin && gy < Skin && (gx < -Skin || gy < -Skin);
+        }
+
         private static (Collider, Collider) Key(Collider a, Collider b) => a.GetHashCode() <= b.GetHashCode() ? (a, b) : (b, a);
 
         internal static void Simulate()
         {
             var colliders = EngineHost.Live().SelectMany(g => g.components.OfType<Collider>()).Where(Active).ToList();
-            blocked.Clear();
             foreach (var body in EngineHost.Live().SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
                 Move(body, colliders);
 
@@ -93,7 +99,8 @@ namespace UnityEngine
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra is null && rb is null || ra is not null && ReferenceEquals(ra, rb)) continue;
                     var key = Key(a, b);
-                    if (blocked.Contains(key) || Overlap(a, b)) now[key] = a.isTrigger || b.isTrigger;
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if (trigger ? Overlap(a, b) : Touching(a, b)) now[key] = trigger;
                 }
             var before = contacts;
             contacts = now;
@@ -115,20 +122,27 @@ namespace UnityEngine
             var mine = colliders.Where(c => !c.isTrigger && ReferenceEquals(c.attachedRigidbody, body)).ToList();
             if (body.isKinematic || mine.Count == 0) { body.position += delta; return; }
             var others = colliders.Where(c => !c.isTrigger && !ReferenceEquals(c.attachedRigidbody, body)).ToList();
-            for (int axis = 0; axis < 3; axis++)
+            body.position += new Vector3(0, 0, delta.z);
+            for (int axis = 0; axis < 2; axis++)
             {
-                Vector3 step = axis == 0 ? new Vector3(delta.x, 0, 0) : axis == 1 ? new Vector3(0, delta.y, 0) : new Vector3(0, 0, delta.z);
+                Vector3 step = axis == 0 ? new Vector3(delta.x, 0, 0) : new Vector3(0, delta.y, 0);
                 if (step.sqrMagnitude == 0) continue;
                 var touching = others.Where(o => mine.Any(m => Overlap(m, o))).ToHashSet();
                 body.position += step;
                 var hits = (from m in mine from o in others where !touching.Contains(o) && Overlap(m, o) select (m, o)).ToList();
                 if (hits.Count == 0) continue;
-                // Stopped short: the move on this axis is undone and the speed along it is lost.
-                body.position -= step;
+                // Stopped short where the boxes touch, and the speed along this axis is lost.
+                float moved = axis == 0 ? step.x : step.y, sign = Math.Sign(moved), allowed = Math.Abs(moved);
+                foreach (var (m, o) in hits)
+                {
+                    float gap = axis == 0 ? Math.Abs(o.Center.x - m.Center.x) - m.HalfSize.x - o.HalfSize.x
+                                          : Math.Abs(o.Center.y - m.Center.y) - m.HalfSize.y - o.HalfSize.y;
+                    allowed = Math.Min(allowed, Math.Max(0f, Math.Abs(moved) + gap));
+                }
+                body.position -= step * (1 - allowed / Math.Abs(moved));
                 Vector3 stopped = body.velocity;
-                if (axis == 0) stopped.x = 0; else if (axis == 1) stopped.y = 0; else stopped.z = 0;
+                if (axis == 0) stopped.x = 0; else stopped.y = 0;
                 body.velocity = stopped;
-                foreach (var (m, o) in hits) blocked.Add(Key(m, o));
             }
         }
 
