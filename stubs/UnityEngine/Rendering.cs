@@ -43,9 +43,10 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
+        // Parameters and triggers are run-time state: a copy made by Instantiate starts with its own.
+        [System.NonSerialized] private readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
         /// <summary>The triggers set so far, in order (kept by the stand-in for the host).</summary>
-        public readonly List<string> triggered = new List<string>();
+        [System.NonSerialized] public readonly List<string> triggered = new List<string>();
 
         public void SetTrigger(string name) { parameters[name] = true; triggered.Add(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
