@@ -175,12 +175,11 @@ public class Collector : MonoBehaviour
         }
         if (g.tag == "heart")
         {
-            // A heart adds 2 life but stops at maxHealth. At 5 only 1 is added, since 5+2 would be
-            // 7, over 6. At 4 it reaches 6, and at 6 nothing is added. The heart is used up either
-            // way.
+            // A heart adds 2 life but stops at maxHealth. One below maxHealth only 1 is added, and
+            // at maxHealth nothing is added. The heart is used up either way.
             if (inv != null && inv.return_Life() < maxHealth)
             {
-                if (inv.return_Life() == 5)
+                if (inv.return_Life() == maxHealth - 1)
                 {
                     inv.add_Life(1);
                 }

@@ -268,4 +268,19 @@ public class PlayerWeaponTests : EngineTest
         Assert.Equal(8, collector.maxHealth);
         Assert.Equal(8, inventory.return_Life());
     }
+
+    [Fact]
+    public void B6_AHeartStopsAtTheMaxHealthTheHeartContainerRaised()
+    {
+        GameObject player = StoryPlayer(0, 0);
+        var inventory = player.GetComponent<Inventory>();
+        Box("Health Increase", "Untagged", 1, 0, true, typeof(Pickup)).GetComponent<Pickup>().inventory = inventory;
+        Box("Pickup heart", "heart", 3, 0, true);
+        EngineHost.Hold(KeyCode.RightArrow);
+        EngineHost.Run(0.3f);
+        inventory.add_Life(-1); // 7 of 8
+        EngineHost.Run(0.6f);
+        Assert.Null(GameObject.FindGameObjectWithTag("heart"));
+        Assert.Equal(8, inventory.return_Life());
+    }
 }
