@@ -37,10 +37,8 @@ public class PlayerStateTests : EngineTest
             if (type != null) ((Behaviour)g.AddComponent(type)).enabled = on;
             return g;
         }
-        foreach (string n in new[] { "Bomb In Inventory", "Boomerang Selected", "Bomb Selected", "Bow Selected", "Bow UI", "Bomb UI",
-            "Boomerang UI", "Health_Cheat", "Bow In Inventory", "Boomerang In Inventory" })
+        foreach (string n in new[] { "Bomb In Inventory", "Boomerang Selected", "Bomb Selected", "Bow Selected", "Bow UI", "Bomb UI", "Boomerang UI", "Health_Cheat" })
             Ui(n, typeof(Image));
-        Ui("Arrow UI", typeof(Image), true);
         Ui("Item Selector Image", typeof(Image), true).transform.position = new Vector3(239, 610, 0);
         GameObject panel = Ui("ScorePanel", null);
         panel.AddComponent<RectTransform>();
@@ -219,5 +217,97 @@ public class PlayerStateTests : EngineTest
         AssertAt(39.5f, 2, player);
         AssertAt(39.5f, 6.8f, Camera.main.gameObject);
         Assert.True(player.GetComponent<ArrowKeyMovement>().enabled);
+    }
+
+    private static readonly string[] Counters = { "Rupee_Text", "Key_Text", "Bomb_Text", "Health_Text", "Life_Ticker" };
+
+    [Fact]
+    public void B10_HudCountersFollowTheInventory()
+    {
+        StoryPlayer();
+        EngineHost.Step();
+        Assert.Equal(new[] { "0", "0", "0", "6", "Life: 6" }, Counters.Select(TextOf));
+        foreach (string tag in new[] { "rupee", "blue_rupee", "key", "bomb" }) Box(tag, tag, 0, 0, true);
+        Box("Keese", "Keese", 0.5f, 0, true);
+        EngineHost.Step();
+        Assert.Equal(new[] { "6", "1", "4", "5", "Life: 5" }, Counters.Select(TextOf));
+    }
+
+    [Fact]
+    public void B11_PauseMenuSelectsAWeaponAndEquipsItOnTheWayBack()
+    {
+        GameObject player = StoryPlayer();
+        player.GetComponent<Inventory>().add_bomb(4);
+        player.GetComponent<Collector>().hasBoomerang = player.GetComponent<Boomerang>().enabled = true;
+        GameObject.Find("Boomerang UI").GetComponent<Image>().enabled = true;
+        GameObject panel = GameObject.Find("ScorePanel"), selector = GameObject.Find("Item Selector Image");
+        Material look = player.GetComponent<SpriteRenderer>().material;
+
+        EngineHost.Press(KeyCode.Return);
+        EngineHost.Step();
+        Assert.Equal(Color.clear, look.color);
+        Assert.False(player.GetComponent<Collider>().enabled || player.GetComponent<ArrowKeyMovement>().enabled);
+        EngineHost.Run(1f);
+        Assert.InRange(panel.transform.position.y, 306f, 600f);
+        EngineHost.Run(2.1f);
+        AssertAt(400, 305, panel);
+        AssertAt(239, 305, selector);
+        Assert.True(ImageOn("Boomerang Selected"));
+
+        EngineHost.Hold(KeyCode.RightArrow);
+        for (int i = 0; i < 10 && selector.transform.position.x == 239; i++) EngineHost.Step();
+        EngineHost.Release(KeyCode.RightArrow);
+        AssertAt(280, 305, selector);
+        Assert.True(ImageOn("Bomb Selected") && !ImageOn("Boomerang Selected"));
+        Assert.Contains("select", EngineHost.Played);
+
+        EngineHost.Press(KeyCode.Return);
+        EngineHost.Run(3.1f);
+        AssertAt(400, 610, panel);
+        Assert.True(player.GetComponent<Bomb>().enabled && ImageOn("Bomb UI"));
+        Assert.False(player.GetComponent<Boomerang>().enabled || ImageOn("Boomerang UI"));
+        Assert.True(player.GetComponent<Collider>().enabled && player.GetComponent<ArrowKeyMovement>().enabled);
+        Assert.False(player.GetComponent<InventorySelector>().enabled);
+        Assert.Equal(Color.white, look.color);
+    }
+
+    [Fact]
+    public void B12_SpaceEasesTheHudOffToTheLeftAndBack()
+    {
+        StoryPlayer();
+        GameObject hud = Make("HUD");
+        hud.AddComponent<RectTransform>();
+        hud.transform.parent = GameObject.Find("Canvas").transform;
+        hud.AddComponent<LerpToDesiredUIPosition>();
+        EngineHost.Press(KeyCode.Space);
+        EngineHost.Step();
+        AssertAt(-27.2f, 0, hud);
+        EngineHost.Run(2f);
+        AssertAt(-272, 0, hud);
+        EngineHost.Press(KeyCode.Space);
+        EngineHost.Run(2f);
+        AssertAt(0, 0, hud);
+    }
+
+    [Fact]
+    public void B13_KeyOneTopsUpTheCountsAndAgainRestoresThem()
+    {
+        GameObject player = StoryPlayer();
+        var inv = player.GetComponent<Inventory>();
+        inv.add_Rupee(3);
+        inv.add_key(1);
+        inv.add_Life(-2);
+        EngineHost.Press(KeyCode.Alpha1);
+        EngineHost.Run(0.1f);
+        Assert.Equal(new[] { 1003, 11, 10, 14 }, new[] { inv.return_Rupees(), inv.return_keys(), inv.return_bombs(), inv.return_Life() });
+        Assert.Equal(new[] { "A", "A", "A" }, Counters.Take(3).Select(TextOf));
+        Assert.True(ImageOn("Health_Cheat") && ImageOn("Bomb UI") && player.GetComponent<Bomb>().enabled);
+        Assert.False(GameObject.Find("Health_Text").GetComponent<Text>().enabled);
+
+        EngineHost.Press(KeyCode.Alpha1);
+        EngineHost.Step(2);
+        Assert.Equal(new[] { "3", "1", "0", "4" }, Counters.Take(4).Select(TextOf));
+        Assert.False(ImageOn("Health_Cheat") || ImageOn("Bomb UI") || player.GetComponent<Bomb>().enabled);
+        Assert.True(GameObject.Find("Health_Text").GetComponent<Text>().enabled);
     }
 }
