@@ -38,7 +38,7 @@ namespace UnityEngine
         /// <summary>Clears the scene, the clock, the keys and the records: a fresh engine.</summary>
         public static void Reset(string activeScene = "")
         {
-            foreach (var g in objects) g.destroyed = true;
+            foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); destroyQueue.Clear();
             held.Clear(); down.Clear(); pressed.Clear(); holding.Clear();
             Played.Clear(); LoadedScenes.Clear(); Log.Clear(); Errors.Clear();
