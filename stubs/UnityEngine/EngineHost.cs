@@ -45,7 +45,7 @@ namespace UnityEngine
             Physics.Reset();
             QuitCalled = false; Echo = null; running = false;
             frame = 0; time = realtime = 0; Time.timeScale = 1f;
-            Screen.width = Screen.height = 0; Screen.fullScreen = false;
+            Screen.width = Screen.height = 0;
             SceneManagement.SceneManager.active = activeScene;
             Random.InitState(0);
         }
@@ -263,10 +263,9 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width, height;
-        public static bool fullScreen;
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width; Screen.height = height; fullScreen = fullscreen;
+            Screen.width = width; Screen.height = height;
         }
     }
 

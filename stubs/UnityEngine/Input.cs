@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         public static bool GetKeyDown(KeyCode key) => EngineHost.down.Contains(key);
         public static bool GetKeyDown(string name) => GetKeyDown(FromName(name));
-        public static bool GetKey(KeyCode key) => EngineHost.held.Contains(key);
+        private static bool GetKey(KeyCode key) => EngineHost.held.Contains(key);
 
         /// <summary>The arrow keys, -1, 0 or 1.</summary>
         public static float GetAxisRaw(string axis) => axis switch

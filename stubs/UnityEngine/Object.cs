@@ -130,7 +130,7 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type) => gameObject.GetComponentsInChildren(type);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -193,7 +193,6 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
 
         internal IEnumerable<Transform> Hierarchy() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Hierarchy()));
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class RectTransform : Transform
@@ -210,7 +209,6 @@ namespace UnityEngine
         private bool isEnabled = true;
 
         public bool enabled { get => isEnabled; set { isEnabled = value; if (value) EngineHost.AwakeReady(); } }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class Coroutine : YieldInstruction
@@ -250,8 +248,6 @@ namespace UnityEngine
         {
             foreach (var c in EngineHost.coroutines.Where(c => c.owner == this && c.stack.Contains(routine))) c.done = true;
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>Copies a hierarchy the way Instantiate does.</summary>

@@ -63,9 +63,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; Played(clip); }
+        public void Play() => Played(clip);
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => Played(clip);
 
@@ -96,7 +95,5 @@ namespace UnityEngine
             names.Add(layerName);
             return names.Count - 1;
         }
-
-        public static int GetMask(params string[] layerNames) => layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 }

@@ -2,7 +2,7 @@
 // so loading a scene is recorded in EngineHost.LoadedScenes and becomes the active scene's name.
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
