@@ -226,14 +226,11 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo m = EngineHost.FindMethod(GetType(), methodName, value is null ? 0 : 1)
+            MethodInfo m = EngineHost.FindMethod(GetType(), methodName, 0)
                 ?? throw new ArgumentException($"Coroutine '{methodName}' couldn't be started!");
-            var routine = (IEnumerator)m.Invoke(this, value is null ? null : new[] { value });
-            return EngineHost.StartCoroutine(this, routine, methodName);
+            return EngineHost.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine, null);
