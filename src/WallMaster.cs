@@ -38,9 +38,9 @@ public class WallMaster : MonoBehaviour {
 		wallmaster_collider = gameObject.AddComponent<BoxCollider> ();
 		wallmaster_rigidBody = gameObject.AddComponent<Rigidbody> ();
 
-		// Kinematic, so movement comes only from the velocity set here and contacts do not push
-		// it.
-		wallmaster_rigidBody.isKinematic = true;
+		// Not kinematic, since a kinematic body ignores velocity: the hand moves by the velocity
+		// that move_cell and Push_Back set, with gravity off.
+		wallmaster_rigidBody.isKinematic = false;
 		wallmaster_trigger.isTrigger = true;
 		wallmaster_rigidBody.freezeRotation = true;
 		wallmaster_collider.isTrigger = false;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's physics (not the engine itself): no gravity, no forces. Each
-// frame every Rigidbody moves by its velocity; a solid move into another solid collider is
-// stopped where the two touch; boxes are tested in x and y; trigger and collision messages follow.
+// frame every Rigidbody that is not kinematic moves by its velocity; a solid move into another
+// solid collider is stopped where the two touch; boxes are tested in x and y; trigger and
+// collision messages follow.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -113,6 +114,8 @@ namespace UnityEngine
 
         private static void Move(Rigidbody body, List<Collider> colliders)
         {
+            // A kinematic body is moved only by setting its position, never by its velocity.
+            if (body.isKinematic) return;
             Vector3 v = body.velocity;
             if ((body.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
             if ((body.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
@@ -120,7 +123,7 @@ namespace UnityEngine
             Vector3 delta = v * Time.deltaTime;
             if (delta.sqrMagnitude == 0) return;
             var mine = colliders.Where(c => !c.isTrigger && ReferenceEquals(c.attachedRigidbody, body)).ToList();
-            if (body.isKinematic || mine.Count == 0) { body.position += delta; return; }
+            if (mine.Count == 0) { body.position += delta; return; }
             var others = colliders.Where(c => !c.isTrigger && !ReferenceEquals(c.attachedRigidbody, body)).ToList();
             body.position += new Vector3(0, 0, delta.z);
             for (int axis = 0; axis < 2; axis++)
