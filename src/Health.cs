@@ -421,7 +421,7 @@ public class Health : MonoBehaviour
                 captor = enemy;
             }
         }
-        else if (enemy.tag == "Fireball" || enemy.tag == "Aquamentas")
+        else if ((enemy.tag == "Fireball" || enemy.tag == "Aquamentas") && !invincible)
         {
             player.GetComponent<ArrowKeyMovement>().enabled = false;
             inventory.add_Life(-1);
@@ -708,16 +708,20 @@ public class Health : MonoBehaviour
         }
         else if (enemy.tag == "WallMaster")
         {
-            inventory.add_Life(-1);
-            AudioSource.PlayClipAtPoint(damaged_sound_clip, Camera.main.transform.position);
-            CheckIfDead();
+            // The grab costs its life once; the captured player stays in the hand every frame.
+            if (!captured)
+            {
+                inventory.add_Life(-1);
+                AudioSource.PlayClipAtPoint(damaged_sound_clip, Camera.main.transform.position);
+                CheckIfDead();
+            }
             GetComponent<ArrowKeyMovement>().enabled = false;
             captured = true;
             captor = enemy;
 
             captor.GetComponent<SpriteRenderer>().sprite = captor.transform.parent.GetComponent<Spawn_WallMaster>().sprite_close;
         }
-        else if (enemy.tag == "Fireball" || enemy.tag == "Aquamentas")
+        else if ((enemy.tag == "Fireball" || enemy.tag == "Aquamentas") && !invincible)
         {
             player.GetComponent<ArrowKeyMovement>().enabled = false;
             inventory.add_Life(-1);

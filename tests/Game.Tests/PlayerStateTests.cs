@@ -189,7 +189,7 @@ public class PlayerStateTests : EngineTest
                 var boomerang = hazard.AddComponent<Goriya_Boomerang>();
                 (boomerang.enabled, boomerang.harmful) = (false, harmful);
             }
-            EngineHost.Step();
+            EngineHost.Step(3); // staying inside it two more frames costs nothing more
             Assert.True(inv.return_Life() == (harmful ? life - 1 : life), tag);
             hazard.SetActive(false);
             EngineHost.Run(0.8f);
@@ -206,11 +206,11 @@ public class PlayerStateTests : EngineTest
         (hand.GetComponent<Rigidbody>().isKinematic, hand.transform.parent) = (true, wall.transform);
         var handLook = hand.GetComponent<SpriteRenderer>();
 
-        EngineHost.Step(2);
+        EngineHost.Step(10);
         AssertAt(40, 20, player);
         Assert.False(player.GetComponent<ArrowKeyMovement>().enabled);
         Assert.Equal("closed", handLook.sprite.name);
-        Assert.True(player.GetComponent<Inventory>().return_Life() < 6, "the grab costs life");
+        Assert.Equal(5, player.GetComponent<Inventory>().return_Life()); // the grab costs one life, not one a frame
         UnityEngine.Object.Destroy(hand);
         EngineHost.Step(2);
         AssertAt(39.5f, 2, player);
