@@ -32,7 +32,7 @@ public class LockDoor : MonoBehaviour {
     
     private GameObject player;
     private GameObject cam;
-    private GameObject door;
+    public GameObject door; // the door this room locks; Tile_KEESE_DOOR when none is set
     private Vector3 dest;
     private bool move = false;
     /// <summary>
@@ -47,9 +47,11 @@ public class LockDoor : MonoBehaviour {
         // get reference variables
         player = GameObject.Find("Player");
         cam = GameObject.Find("Main Camera");
-        // The door object is looked up by name, not from this component, so every LockDoor in the
-        // scene acts on the same tile.
-        door = GameObject.Find("Tile_KEESE_DOOR");
+        // Each LockDoor acts on its own door; one with none set falls back to the keese room's tile.
+        if (door == null)
+        {
+            door = GameObject.Find("Tile_KEESE_DOOR");
+        }
     }
 
     void Update () {

@@ -130,6 +130,17 @@ public class RoomTests : EngineTest
         Assert.False(door.GetComponent<BoxCollider>().enabled);
         Assert.Equal(2, EngineHost.Played.Count(c => c == "door"));
         Assert.True(player.GetComponent<ArrowKeyMovement>().enabled);
+
+        // Another room's LockDoor locks its own door behind the player, not the keese room's.
+        var gelDoor = Box("Tile_GEL_DOOR", "wall", 50, 27, false, typeof(SpriteRenderer));
+        var gelRoom = Box("Tile_DOOR_RIGHT_GEL", "Untagged", 60, 27, true, typeof(LockDoor)).GetComponent<LockDoor>();
+        (gelRoom.door, gelRoom.lockedDoor) = (gelDoor, lockDoor.lockedDoor);
+        player.transform.position = new Vector3(62, 27, 0);
+        WalkInto(KeyCode.LeftArrow, player);
+        EngineHost.Run(2.9f);
+        Assert.Equal("locked", gelDoor.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("open", door.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.False(door.GetComponent<BoxCollider>().enabled);
     }
 
     [Fact]
