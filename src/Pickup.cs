@@ -20,11 +20,11 @@ public class Pickup : MonoBehaviour
             while(inventory.return_Life() < 8) {
                 inventory.add_Life(1);
             }
-        }
 
-        // The sound and Destroy run for any collider, not just the player.
-        AudioSource.PlayClipAtPoint(weapon_collection_sound_clip, Camera.main.transform.position);
-        Destroy(gameObject);
+            // Only the player uses it up; any other collider leaves it.
+            AudioSource.PlayClipAtPoint(weapon_collection_sound_clip, Camera.main.transform.position);
+            Destroy(gameObject);
+        }
     }
 
 

@@ -276,6 +276,10 @@ public class PlayerWeaponTests : EngineTest
         var inventory = player.GetComponent<Inventory>();
         Box("Health Increase", "Untagged", 1, 0, true, typeof(Pickup)).GetComponent<Pickup>().inventory = inventory;
         Box("Pickup heart", "heart", 3, 0, true);
+        GameObject stalfos = Box("Stalfo", "Stalfo", 1, 0, true, typeof(Rigidbody));
+        EngineHost.Step(); // an enemy on the heart container leaves it for the player
+        UnityEngine.Object.Destroy(stalfos);
+        Assert.NotNull(GameObject.Find("Health Increase"));
         EngineHost.Hold(KeyCode.RightArrow);
         EngineHost.Run(0.3f);
         inventory.add_Life(-1); // 7 of 8
