@@ -265,8 +265,8 @@ public class Goriya : MonoBehaviour
         {//moving-up, player facing down
             direction = new Vector3(0, -1, 0);
         }
-        else if (GameObject.Find("Player").GetComponent<Sword>().up || GameObject.Find("Player").GetComponent<Bow>().up)
-        {//player facing up
+        else if (moving == 2 && (GameObject.Find("Player").GetComponent<Sword>().up || GameObject.Find("Player").GetComponent<Bow>().up))
+        {//moving-down, player facing up
             direction = new Vector3(0, 1, 0);
         }
         // Moves at twice walking speed for 4 seconds, after which velocity is zeroed and stays
@@ -308,6 +308,8 @@ public class Goriya : MonoBehaviour
             Instantiate(bomb, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z), Quaternion.identity);
         }
 
+        // Switched off here, so a Goriya that dies in the same frame counts only Goriya still on.
+        enabled = false;
         GameObject[] Gorya = GameObject.FindGameObjectsWithTag("Goriya");
         bool go = false;
         int num = 0;
@@ -318,7 +320,7 @@ public class Goriya : MonoBehaviour
             go = true;
             for(int i = 0; i < Gorya.Length; i++)
             {
-                if(Gorya[i].transform.position.x < 62.01f && Gorya[i].transform.position.x > 48.99f && Gorya[i].transform.position.y < 42.01f && Gorya[i].transform.position.y > 33.99f)
+                if((Gorya[i] == gameObject || Gorya[i].GetComponent<Goriya>().enabled) && Gorya[i].transform.position.x < 62.01f && Gorya[i].transform.position.x > 48.99f && Gorya[i].transform.position.y < 42.01f && Gorya[i].transform.position.y > 33.99f)
                 {
                     // Includes this Goriya itself, since it is not yet destroyed, so num 1 means
                     // it is the last one there.
@@ -350,7 +352,7 @@ public class Goriya : MonoBehaviour
                 go = true;
                 for (int i = 0; i < Gorya.Length; i++)
                 {
-                    if (Gorya[i].transform.position.x < 46.01f && Gorya[i].transform.position.x > 32.99f && Gorya[i].transform.position.y < 64.01f && Gorya[i].transform.position.y > 55.99f)
+                    if ((Gorya[i] == gameObject || Gorya[i].GetComponent<Goriya>().enabled) && Gorya[i].transform.position.x < 46.01f && Gorya[i].transform.position.x > 32.99f && Gorya[i].transform.position.y < 64.01f && Gorya[i].transform.position.y > 55.99f)
                     {
                         num += 1;
                     }

@@ -418,13 +418,15 @@ public class Keese : MonoBehaviour {
 
         // gather up all of the keese
 
+        // Switched off here, so a Keese that dies in the same frame counts only Keese still on.
+        enabled = false;
         GameObject[] keese_enemies = GameObject.FindGameObjectsWithTag("Keese");
 
         // keese kill count checking situation (call for the first Keese ROOM's door unlocking,
         // including dropping the key)
         bool not_other_room = false; // to check if this is not a smaller area with Keese
         // Counts include this Keese, because it is not destroyed until the end of the method, so a
-        // count of 1 means it is the last one in the area.
+        // count of 1 means it is the last one in the area; other Keese count while still on.
         var count = 0; // to count Keese inside a room
         // The bounds form the first room's rectangle, x 17–30 by y 1–9, with a 0.01 margin so
         // Keese on the edge still count.
@@ -434,7 +436,7 @@ public class Keese : MonoBehaviour {
             not_other_room = true;
             foreach (GameObject keese in keese_enemies)
             {
-                if (keese.transform.position.x < 30.01f && keese.transform.position.x > 16.99f
+                if ((keese == gameObject || keese.GetComponent<Keese>().enabled) && keese.transform.position.x < 30.01f && keese.transform.position.x > 16.99f
                     && keese.transform.position.y < 9.01f && keese.transform.position.y > 0.99f)
                 {
                 count++;
@@ -473,7 +475,7 @@ public class Keese : MonoBehaviour {
                 last_room = true;
                 foreach (GameObject keese in keese_enemies)
                 {
-                    if (keese.transform.position.x < 30.01f && keese.transform.position.x > 16.99f
+                    if ((keese == gameObject || keese.GetComponent<Keese>().enabled) && keese.transform.position.x < 30.01f && keese.transform.position.x > 16.99f
                         && keese.transform.position.y < 31.01f && keese.transform.position.y > 22.99f)
                     {
                         count++;

@@ -191,7 +191,9 @@ public class MoveRandomly : MonoBehaviour
         }
 
         // The dying enemy still has the tag while this runs, so it is counted below; a count of 1
-        // means it is the last one in the room.
+        // means it is the last one in the room. It is switched off here, so one that dies in the
+        // same frame counts only the others still on.
+        enabled = false;
         GameObject[] stalfos = GameObject.FindGameObjectsWithTag("Stalfo");
 
         // Each box is a room's bounds padded by 0.01 on every side, so enemies snapped onto the
@@ -202,7 +204,7 @@ public class MoveRandomly : MonoBehaviour
             int enemiesLeft = 0;
             foreach (GameObject zombie in stalfos)
             {
-                if (zombie.transform.position.x < 61.01f && zombie.transform.position.x > 48.99f && zombie.transform.position.y < 9.01f && zombie.transform.position.y > .99f)
+                if ((zombie == gameObject || zombie.GetComponent<MoveRandomly>().enabled) && zombie.transform.position.x < 61.01f && zombie.transform.position.x > 48.99f && zombie.transform.position.y < 9.01f && zombie.transform.position.y > .99f)
                 {
                     enemiesLeft++;
                 }
@@ -224,7 +226,7 @@ public class MoveRandomly : MonoBehaviour
             int enemiesLeft = 0;
             foreach (GameObject zombie in stalfos)
             {
-                if (zombie.transform.position.x < 46.01f && zombie.transform.position.x > 32.99f && zombie.transform.position.y < 31.01f && zombie.transform.position.y > 22.99f)
+                if ((zombie == gameObject || zombie.GetComponent<MoveRandomly>().enabled) && zombie.transform.position.x < 46.01f && zombie.transform.position.x > 32.99f && zombie.transform.position.y < 31.01f && zombie.transform.position.y > 22.99f)
                 {
                     enemiesLeft++;
                 }
@@ -244,7 +246,7 @@ public class MoveRandomly : MonoBehaviour
             int enemiesLeft = 0;
             foreach (GameObject zombie in stalfos)
             {
-                if (zombie.transform.position.x < 46.01f && zombie.transform.position.x > 32.99f && zombie.transform.position.y < 53.01f && zombie.transform.position.y > 44.99f)
+                if ((zombie == gameObject || zombie.GetComponent<MoveRandomly>().enabled) && zombie.transform.position.x < 46.01f && zombie.transform.position.x > 32.99f && zombie.transform.position.y < 53.01f && zombie.transform.position.y > 44.99f)
                 {
                     enemiesLeft++;
                 }
@@ -282,9 +284,8 @@ public class MoveRandomly : MonoBehaviour
     {
         Vector3 new_direction = new Vector3(0f, 0f, 0f);
 
-        // Knockback only happens when the enemy is walking toward the player's facing; the last
-        // branch checks no movement flag, so an enemy hit from any other angle is pushed up if the
-        // player faces up, and stands still if not.
+        // Knockback only happens when the enemy is walking toward the player's facing; an enemy
+        // hit from any other angle stands still.
         if (moving_left && (GameObject.Find("Player").GetComponent<Sword>().right || GameObject.Find("Player").GetComponent<Bow>().right))
         {
             new_direction = new Vector3(1f, 0f, 0f);
@@ -297,7 +298,7 @@ public class MoveRandomly : MonoBehaviour
         {
             new_direction = new Vector3(0f, -1f, 0f);
         }
-        else if (GameObject.Find("Player").GetComponent<Sword>().up || GameObject.Find("Player").GetComponent<Bow>().up)
+        else if (moving_down && (GameObject.Find("Player").GetComponent<Sword>().up || GameObject.Find("Player").GetComponent<Bow>().up))
         {
             new_direction = new Vector3(0f, 1f, 0f);
         }

@@ -85,6 +85,7 @@ public class EnemyTests : EngineTest
         Assert.NotEqual(first, rb.velocity);
         Assert.Equal(4f, rb.velocity.magnitude);
 
+        (stalfos.moving_left, stalfos.moving_right, stalfos.moving_up, stalfos.moving_down) = (false, false, false, true); // against the player's facing
         Hit(stalfos, "Sword");
         Assert.Equal(new Vector3(0, 8, 0), rb.velocity); // pushed the way the player faces
         Assert.Equal(Color.black, stalfos.GetComponent<SpriteRenderer>().material.color);
@@ -182,6 +183,32 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
+    public void C6_C7_C9_TheLastTwoInARoomKilledInOneFrameStillCountAsTheLast()
+    {
+        Scene(0, 0);
+        var key10 = Make("Tile_DOOR_LEFT_(1,0)", "Untagged", 17, 5, typeof(Key10)).GetComponent<Key10>();
+        var key30 = Make("Tile_DOOR_RIGHT_(3,0)", "Untagged", 61, 5, typeof(Key30)).GetComponent<Key30>();
+        var key34 = Make("Tile_DOOR_LEFT_BOSS", "Untagged", 49, 38, typeof(Key34)).GetComponent<Key34>();
+        Box("Boomerang Pickup", "Boomerang_Pickup", 55, 36, true, typeof(SpriteRenderer));
+        Box("Tile_KEESE_DOOR", "wall", 16.5f, 27, false, typeof(SpriteRenderer));
+        var lockDoor = Make("Tile_DOOR_RIGHT_KEESE", "Untagged", 30, 27, typeof(LockDoor)).GetComponent<LockDoor>();
+        lockDoor.door_sound_clip = new AudioClip("door");
+        foreach (float x in new[] { 23f, 24f })
+        {
+            Enemy<Keese>("Keese", x, 5).key = Enemy<Keese>("Keese", x, 27).key = Prefab("Key", "key");
+            Stalfos(x + 31, 5);
+            Goriya(x + 31, 38);
+        }
+        for (int i = 0; i < 4; i++) // one blast over all of them, four times
+        {
+            Object.Destroy(Wall(40, 21, 50, 45, "Blast", "blast", true));
+            EngineHost.Step(2);
+        }
+        Assert.Equal(0, Count("Keese") + Count("Stalfo") + Count("Goriya"));
+        Assert.True(key10.keyDropped10 && lockDoor.unlocked && key30.keyDropped30 && key34.spawnedBoomerang);
+    }
+
+    [Fact]
     public void C8_GelStepsOneCellPausesAndDiesToAnyWeapon()
     {
         Scene(0, 0);
@@ -233,6 +260,7 @@ public class EnemyTests : EngineTest
         Assert.False(goriya.firing);
         Assert.Equal(4f, rb.velocity.magnitude);
 
+        goriya.moving = 2; // walking down, against the player's facing
         Hit(goriya, "Sword");
         Assert.Equal(new Vector3(0, 8, 0), rb.velocity); // pushed the way the player faces
         Hit(goriya, "blast");
