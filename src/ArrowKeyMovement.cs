@@ -33,6 +33,7 @@ public class ArrowKeyMovement : MonoBehaviour
                 // Above 0.85 y is snapped up to the next whole number, so the check below it sees
                 // a fraction of 0 and takes the whole tile branch.
                 rb.position = new Vector3(rb.position.x, Mathf.Ceil(rb.position.y), rb.position.z);
+                transform.position = rb.position;
                 verticalMovement = 0;
 
             }
@@ -75,6 +76,7 @@ public class ArrowKeyMovement : MonoBehaviour
             // if player is in the middle of the second tile, stop horizontal movement
             if(transform.position.x%1 > 0.85) {
                 rb.position = new Vector3(Mathf.Ceil(rb.position.x), rb.position.y, rb.position.z);
+                transform.position = rb.position;
                 horizontalMovement = 0;
 
             }

@@ -137,8 +137,8 @@ public class Boomerang_Path : MonoBehaviour {
 			Destroy (other);
 			
 			AudioSource.PlayClipAtPoint (weapon_collection_sound_clip, Camera.main.transform.position);
-			// Unlike the other pickups, this call is not guarded by a null check on inv.
-			inv.add_bomb(4);
+			if(inv != null)
+			    inv.add_bomb(4);
 		} else if (other.tag == "key") {
 			
 			if(inv != null)

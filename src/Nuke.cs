@@ -24,6 +24,11 @@ public class Nuke : MonoBehaviour
         GameObject[] zombies = GameObject.FindGameObjectsWithTag("Keese");
         foreach (GameObject zombie in zombies)
         {
+            // One the player killed during an earlier wait is already gone.
+            if (zombie == null)
+            {
+                continue;
+            }
             zombie.GetComponent<AIPath>().speed = 0;
             zombie.GetComponentInChildren<SpriteRenderer>().sprite = fire;
             // Retagging the child as Sword gives it the same tag the hit checks use for a sword

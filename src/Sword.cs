@@ -72,6 +72,7 @@ public class Sword : MonoBehaviour
             }
             else if (GetComponent<ArrowKeyMovement>().isFacingUp == true)
             {
+                animator.SetTrigger("Sword_Up");
                 up = true;
                 right = false;
                 left = false;

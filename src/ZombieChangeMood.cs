@@ -26,11 +26,12 @@ public class ZombieChangeMood : MonoBehaviour {
                 return;
             isColliding = true;
 
-            // done is only set at the end of Detonate, so entering again within that 1.08 seconds
-            // starts a second detonation.
+            // done is set as soon as Detonate starts, so entering again never starts a second
+            // detonation.
             if (!done)
             {
                 StartCoroutine("Detonate");
+                done = true;
             }
         }
 	}
