@@ -30,6 +30,18 @@ public abstract class EngineTest : IDisposable
         return g;
     }
 
+    /// <summary>An opening has walked the player 2 up and sealed the entrance; a second later it hands over control and music.</summary>
+    protected static void AssertOpeningHandsOver(GameObject player, GameObject entrance)
+    {
+        AssertAt(0, -3, player, 0.05f);
+        Assert.Equal("crumbledWall", entrance.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.False(player.GetComponent<ArrowKeyMovement>().enabled);
+        EngineHost.Run(1f);
+        Assert.True(player.GetComponent<Collider>().enabled);
+        Assert.True(player.GetComponent<ArrowKeyMovement>().enabled);
+        Assert.Contains("music", EngineHost.Played);
+    }
+
     protected static void AssertAt(float x, float y, GameObject g, float tolerance = 0.01f)
     {
         Vector3 p = g.transform.position;

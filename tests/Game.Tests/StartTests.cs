@@ -62,12 +62,6 @@ public class StartTests : EngineTest
         start.crumbledWall = new Sprite("crumbledWall");
 
         EngineHost.Run(1.02f);
-        AssertAt(0, -3, player, 0.05f);
-        Assert.Equal("crumbledWall", entrance.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.False(player.GetComponent<ArrowKeyMovement>().enabled);
-        EngineHost.Run(1f);
-        Assert.True(player.GetComponent<Collider>().enabled);
-        Assert.True(player.GetComponent<ArrowKeyMovement>().enabled);
-        Assert.Contains("music", EngineHost.Played);
+        AssertOpeningHandsOver(player, entrance);
     }
 }

@@ -137,13 +137,7 @@ public class SurvivalTests : EngineTest
         Assert.True(grid.Walkable(Vector3.zero));
         Assert.False(grid.Walkable(new Vector3(2, 0, 0)));
         EngineHost.Run(1f);
-        AssertAt(0, -3, player, 0.05f);
-        Assert.Equal("crumbledWall", entrance.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.False(player.GetComponent<ArrowKeyMovement>().enabled);
-        EngineHost.Run(1f);
-        Assert.True(player.GetComponent<Collider>().enabled);
-        Assert.True(player.GetComponent<ArrowKeyMovement>().enabled);
-        Assert.Contains("music", EngineHost.Played);
+        AssertOpeningHandsOver(player, entrance);
     }
 
     [Fact]
