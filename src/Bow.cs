@@ -29,7 +29,7 @@ public class Bow : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Animator healthAnimator = GetComponent<Animator>();
+		Animator animator = GetComponent<Animator>();
 		
 		// The rupee check and the cooldown both gate the shot, so with no rupees nothing is spent
 		// or spawned.
@@ -45,9 +45,9 @@ public class Bow : MonoBehaviour {
 			bow = new GameObject ("bow");
 			bow.tag = "Bow";
 			
-			BoxCollider boomerang_trigger = bow.AddComponent<BoxCollider> ();
+			BoxCollider bow_trigger = bow.AddComponent<BoxCollider> ();
 			Rigidbody bow_rb = bow.AddComponent<Rigidbody>();
-			Wall_Hit wallHit = bow.AddComponent<Wall_Hit>();
+			bow.AddComponent<Wall_Hit>();
 			SpriteRenderer renderer = bow.AddComponent<SpriteRenderer>();
 			bow.layer = LayerMask.NameToLayer("Weapon");
 			
@@ -58,12 +58,12 @@ public class Bow : MonoBehaviour {
 			bow_rb.freezeRotation = true;
 			
 			
-			boomerang_trigger.isTrigger = true;
+			bow_trigger.isTrigger = true;
 			
 			/* add collider and set rigidbody velocity for bow depending on where we are
 			 * also set the sprite of the bow and set the coresponding boolean */
 			if (GetComponent<ArrowKeyMovement> ().isFacingRight) {
-				healthAnimator.SetTrigger ("Sword_Right");
+				animator.SetTrigger ("Sword_Right");
 				// Exactly one direction flag is left set after each shot.
 				right = true; up = down = left = false;
 				direction = new Vector2(1, 0);
@@ -72,32 +72,32 @@ public class Bow : MonoBehaviour {
 				
 				// The trigger is long along the flight axis and thin across it, so horizontal
 				// shots use 1 by 0.25 and vertical shots 0.25 by 1.
-				boomerang_trigger.size = new Vector3(1F, 0.25F, 0);
+				bow_trigger.size = new Vector3(1F, 0.25F, 0);
 				renderer.sprite = Sprite_right;
 				
 			} else if (GetComponent<ArrowKeyMovement> ().isFacingLeft) {
 				left = true; up = down = right = false;
-				healthAnimator.SetTrigger("Sword_Left");
+				animator.SetTrigger("Sword_Left");
 				direction = new Vector2(-1, 0);
 				bow.transform.position = position + new Vector3(-0.5F, 0, 0);
 				
-				boomerang_trigger.size = new Vector3(1F, 0.25F, 0);
+				bow_trigger.size = new Vector3(1F, 0.25F, 0);
 				renderer.sprite = Sprite_left;
 			} else if (GetComponent<ArrowKeyMovement> ().isFacingUp) {
 				up = true; right = down = left = false;
-				healthAnimator.SetTrigger("Sword_Up");
+				animator.SetTrigger("Sword_Up");
 				direction = new Vector2(0, 1);
 				bow.transform.position = position + new Vector3(0, 0.5F, 0); 
 				
-				boomerang_trigger.size = new Vector3(0.25F, 1F, 0);
+				bow_trigger.size = new Vector3(0.25F, 1F, 0);
 				renderer.sprite = Sprite_up;
 			} else {
-				healthAnimator.SetTrigger("Sword_Down");
+				animator.SetTrigger("Sword_Down");
 				down = true; up = right = left = false;
 				direction = new Vector2(0, -1);
 				bow.transform.position = position + new Vector3(0, -0.5F, 0); 
 				
-				boomerang_trigger.size = new Vector3(0.25F, 1F, 0);
+				bow_trigger.size = new Vector3(0.25F, 1F, 0);
 				renderer.sprite = Sprite_down;
 			}
 			

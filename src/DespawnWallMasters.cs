@@ -9,10 +9,10 @@ public class DespawnWallMasters : MonoBehaviour
             // Wall masters are only hidden and made intangible. Their scripts keep running and
             // their velocity is left as it is.
             GameObject[] wallmasters = GameObject.FindGameObjectsWithTag("WallMaster");
-            foreach (GameObject wall in wallmasters)
+            foreach (GameObject wallmaster in wallmasters)
             {
-                wall.GetComponent<BoxCollider>().enabled = false;
-                wall.GetComponent<SpriteRenderer>().enabled = false;
+                wallmaster.GetComponent<BoxCollider>().enabled = false;
+                wallmaster.GetComponent<SpriteRenderer>().enabled = false;
             }
         }
     }

@@ -40,6 +40,6 @@ public class GameStart : MonoBehaviour
         player.GetComponent<Collider>().enabled = true;
         player.GetComponent<ArrowKeyMovement>().enabled = true;
         Camera.main.GetComponent<AudioSource>().Play();
-        StopCoroutine("ShiftPlayerUp");
+        StopCoroutine("EnterDungeon");
     }
 }

@@ -310,17 +310,17 @@ public class Goriya : MonoBehaviour
 
         // Switched off here, so a Goriya that dies in the same frame counts only Goriya still on.
         enabled = false;
-        GameObject[] Gorya = GameObject.FindGameObjectsWithTag("Goriya");
-        bool go = false;
+        GameObject[] goriyas = GameObject.FindGameObjectsWithTag("Goriya");
+        bool in_room = false;
         int num = 0;
         // Checks whether this Goriya is inside the first rectangle; the 0.01 margins let edge
         // positions count.
         if(transform.position.x <62.01f && transform.position.x > 48.99f && transform.position.y < 42.01f && transform.position.y >33.99f )
         {
-            go = true;
-            for(int i = 0; i < Gorya.Length; i++)
+            in_room = true;
+            for(int i = 0; i < goriyas.Length; i++)
             {
-                if((Gorya[i] == gameObject || Gorya[i].GetComponent<Goriya>().enabled) && Gorya[i].transform.position.x < 62.01f && Gorya[i].transform.position.x > 48.99f && Gorya[i].transform.position.y < 42.01f && Gorya[i].transform.position.y > 33.99f)
+                if((goriyas[i] == gameObject || goriyas[i].GetComponent<Goriya>().enabled) && goriyas[i].transform.position.x < 62.01f && goriyas[i].transform.position.x > 48.99f && goriyas[i].transform.position.y < 42.01f && goriyas[i].transform.position.y > 33.99f)
                 {
                     // Includes this Goriya itself, since it is not yet destroyed, so num 1 means
                     // it is the last one there.
@@ -330,7 +330,7 @@ public class Goriya : MonoBehaviour
         }
         if(num == 1)
         {
-            if(go == true)
+            if(in_room == true)
             {
                 // The flag on Key34 makes the boomerang pickup appear only once even if the room
                 // is refilled.
@@ -345,14 +345,14 @@ public class Goriya : MonoBehaviour
         else
         {
             // Reset so the second rectangle is counted on its own.
-            go = false;
+            in_room = false;
             num = 0;
             if (transform.position.x < 46.01f && transform.position.x > 32.99f && transform.position.y < 64.01f && transform.position.y > 55.99f)
             {
-                go = true;
-                for (int i = 0; i < Gorya.Length; i++)
+                in_room = true;
+                for (int i = 0; i < goriyas.Length; i++)
                 {
-                    if ((Gorya[i] == gameObject || Gorya[i].GetComponent<Goriya>().enabled) && Gorya[i].transform.position.x < 46.01f && Gorya[i].transform.position.x > 32.99f && Gorya[i].transform.position.y < 64.01f && Gorya[i].transform.position.y > 55.99f)
+                    if ((goriyas[i] == gameObject || goriyas[i].GetComponent<Goriya>().enabled) && goriyas[i].transform.position.x < 46.01f && goriyas[i].transform.position.x > 32.99f && goriyas[i].transform.position.y < 64.01f && goriyas[i].transform.position.y > 55.99f)
                     {
                         num += 1;
                     }
@@ -360,7 +360,7 @@ public class Goriya : MonoBehaviour
             }
             if (num == 1)
             {
-                if (go == true)
+                if (in_room == true)
                 {
                     if (GameObject.Find("Tile_WALL_(2,5)").GetComponent<Key25>().keyDropped25 == false)
                     {

@@ -45,7 +45,7 @@ public class Health : MonoBehaviour
     GameObject gameOverText;
     GameObject gameOverScreen;
 
-    Renderer rend1;
+    Renderer gameOverRenderer;
 
     // Start is called before the first frame update
     void Start()
@@ -60,8 +60,8 @@ public class Health : MonoBehaviour
         selectHeart = GameObject.Find("Select Heart");
         // The game-over screen is hidden by disabling its renderer, not the object. The object has
         // to be active here for GameObject.Find to return it.
-        rend1 = gameOverScreen.GetComponent<Renderer>();
-        rend1.sortingOrder = 2;
+        gameOverRenderer = gameOverScreen.GetComponent<Renderer>();
+        gameOverRenderer.sortingOrder = 2;
 
         pos1 = new Vector3(84.7f, 51.65f, 0);
         pos2 = new Vector3(83f, 50.32f, 0);

@@ -202,9 +202,9 @@ public class MoveRandomly : MonoBehaviour
         {
             bool left = true;
             int enemiesLeft = 0;
-            foreach (GameObject zombie in stalfos)
+            foreach (GameObject stalfo in stalfos)
             {
-                if ((zombie == gameObject || zombie.GetComponent<MoveRandomly>().enabled) && zombie.transform.position.x < 61.01f && zombie.transform.position.x > 48.99f && zombie.transform.position.y < 9.01f && zombie.transform.position.y > .99f)
+                if ((stalfo == gameObject || stalfo.GetComponent<MoveRandomly>().enabled) && stalfo.transform.position.x < 61.01f && stalfo.transform.position.x > 48.99f && stalfo.transform.position.y < 9.01f && stalfo.transform.position.y > .99f)
                 {
                     enemiesLeft++;
                 }
@@ -224,9 +224,9 @@ public class MoveRandomly : MonoBehaviour
         {
             bool right = true;
             int enemiesLeft = 0;
-            foreach (GameObject zombie in stalfos)
+            foreach (GameObject stalfo in stalfos)
             {
-                if ((zombie == gameObject || zombie.GetComponent<MoveRandomly>().enabled) && zombie.transform.position.x < 46.01f && zombie.transform.position.x > 32.99f && zombie.transform.position.y < 31.01f && zombie.transform.position.y > 22.99f)
+                if ((stalfo == gameObject || stalfo.GetComponent<MoveRandomly>().enabled) && stalfo.transform.position.x < 46.01f && stalfo.transform.position.x > 32.99f && stalfo.transform.position.y < 31.01f && stalfo.transform.position.y > 22.99f)
                 {
                     enemiesLeft++;
                 }
@@ -244,9 +244,9 @@ public class MoveRandomly : MonoBehaviour
         {
             bool top = true;
             int enemiesLeft = 0;
-            foreach (GameObject zombie in stalfos)
+            foreach (GameObject stalfo in stalfos)
             {
-                if ((zombie == gameObject || zombie.GetComponent<MoveRandomly>().enabled) && zombie.transform.position.x < 46.01f && zombie.transform.position.x > 32.99f && zombie.transform.position.y < 53.01f && zombie.transform.position.y > 44.99f)
+                if ((stalfo == gameObject || stalfo.GetComponent<MoveRandomly>().enabled) && stalfo.transform.position.x < 46.01f && stalfo.transform.position.x > 32.99f && stalfo.transform.position.y < 53.01f && stalfo.transform.position.y > 44.99f)
                 {
                     enemiesLeft++;
                 }

@@ -13,17 +13,17 @@ public class Roar : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            StartCoroutine("ShiftPlayerR");
+            StartCoroutine("PlayRoar");
         }
     }
 
-    IEnumerator ShiftPlayerR()
+    IEnumerator PlayRoar()
     {
         yield return new WaitForSecondsRealtime(2.66f);
         // Played at the camera so the roar is heard at full volume whatever the trigger's
         // position.
         AudioSource.PlayClipAtPoint(roar_sound_clip, Camera.main.transform.position);
 
-        StopCoroutine("ShiftPlayerR");
+        StopCoroutine("PlayRoar");
     }
 }

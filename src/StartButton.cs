@@ -31,10 +31,10 @@ public class StartButton : MonoBehaviour
     Vector3 bow_pos = new Vector3(320, 305, 0);
     private GameObject bombInInventoryImage;
     private Color originalColor;
-    private Color originalSColor;
+    private Color originalSelectorColor;
     private Vector2 originalVelocity;
     float nextStep;
-    bool red;
+    bool highlighted;
     float stepTime = 0.075f;
     private bool accept = true;
     private float rate = .045f;
@@ -48,7 +48,7 @@ public class StartButton : MonoBehaviour
         dest = new Vector3(gui.transform.position.x, gui.transform.position.y - 305, gui.transform.position.z);
         home = gui.transform.position;
         originalColor = player.GetComponent<SpriteRenderer>().material.color;
-        originalSColor = selector.GetComponent<Image>().color;
+        originalSelectorColor = selector.GetComponent<Image>().color;
         originalVelocity = player.GetComponent<Rigidbody>().velocity;
         bombInInventoryImage = GameObject.Find("Bomb In Inventory");
     }
@@ -61,15 +61,15 @@ public class StartButton : MonoBehaviour
         if (Time.time > nextStep)
         {
             nextStep = Time.time + stepTime;
-            if (red)
+            if (highlighted)
             {
-                selector.GetComponent<Image>().color = originalSColor;
-                red = false;
+                selector.GetComponent<Image>().color = originalSelectorColor;
+                highlighted = false;
             }
             else
             {
                 selector.GetComponent<Image>().color = Color.yellow;
-                red = true;
+                highlighted = true;
             }
         }
         if (Input.GetKeyDown("return"))

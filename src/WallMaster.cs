@@ -259,10 +259,10 @@ public class WallMaster : MonoBehaviour {
 		if(this.step == 3){
 			Destroy (gameObject);
 
-			Component[] sc2 = gameObject.transform.parent.parent.GetComponentsInChildren(typeof(Spawn_WallMaster));
+			Component[] spawnsWallmastersScripts = gameObject.transform.parent.parent.GetComponentsInChildren(typeof(Spawn_WallMaster));
 
-			foreach(Spawn_WallMaster fj in sc2){
-				fj.num_masters++;
+			foreach(Spawn_WallMaster sp in spawnsWallmastersScripts){
+				sp.num_masters++;
 			}
 				
 		}

@@ -28,7 +28,7 @@ public class ZombieEnterDoorFromTop : MonoBehaviour
         isColliding = false;
         if (move == true)
         {
-            StartCoroutine("ShiftCameraUp");
+            StartCoroutine("ShiftCameraDown");
         }
     }
     
@@ -46,11 +46,11 @@ public class ZombieEnterDoorFromTop : MonoBehaviour
             player.GetComponent<Collider>().enabled = false;
             player.GetComponent<ArrowKeyMovement>().enabled = false;
             player.GetComponent<Rigidbody>().velocity = new Vector2(0, 0);
-            StartCoroutine("ShiftPlayerUp");
+            StartCoroutine("ShiftPlayerDown");
         }
     }
     
-    IEnumerator ShiftCameraUp()
+    IEnumerator ShiftCameraDown()
     {
         if (i < 1)
         {
@@ -62,7 +62,7 @@ public class ZombieEnterDoorFromTop : MonoBehaviour
         }
     }
     
-    IEnumerator ShiftPlayerUp()
+    IEnumerator ShiftPlayerDown()
     {
         // Untagged while walking so "Player"-keyed triggers ignore it.
         player.tag = "Untagged";
@@ -77,9 +77,9 @@ public class ZombieEnterDoorFromTop : MonoBehaviour
         
         move = false;
         i = 0;
-        StopCoroutine("ShiftCameraUp");
+        StopCoroutine("ShiftCameraDown");
         // Snap to the exact target since the eased pan falls short.
         cam.transform.position = dest;
-        StopCoroutine("ShiftPlayerUp");
+        StopCoroutine("ShiftPlayerDown");
     }
 }

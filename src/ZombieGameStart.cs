@@ -52,6 +52,6 @@ public class ZombieGameStart : MonoBehaviour
         // Background music on the camera starts only once the player has control.
         Camera.main.GetComponent<AudioSource>().Play();
         
-        StopCoroutine("ShiftPlayerUp");
+        StopCoroutine("EnterDungeon");
     }
 }
