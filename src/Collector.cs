@@ -133,7 +133,7 @@ public class Collector : MonoBehaviour
             AudioSource.PlayClipAtPoint(weapon_collection_sound_clip, Camera.main.transform.position);
             // A new weapon is equipped only when no other weapon slot is showing. Otherwise it
             // only goes into the inventory.
-            if (!GameObject.Find("Bomb UI").GetComponent<UnityEngine.UI.Image>().enabled && !GameObject.Find("Boomerang UI").GetComponent<Image>().enabled)
+            if (!GameObject.Find("Bomb UI").GetComponent<Image>().enabled && !GameObject.Find("Boomerang UI").GetComponent<Image>().enabled)
             {
                 GameObject.Find("Bow UI").GetComponent<Image>().enabled = true;
                 GameObject.Find("Player").GetComponent<Bow>().enabled = true; //bow is now active once collected
@@ -146,7 +146,7 @@ public class Collector : MonoBehaviour
             hasBoomerang = true;
             GameObject.Find("Boomerang In Inventory").GetComponent<Image>().enabled = true;
             AudioSource.PlayClipAtPoint(weapon_collection_sound_clip, Camera.main.transform.position);
-            if (!GameObject.Find("Bomb UI").GetComponent<UnityEngine.UI.Image>().enabled && !GameObject.Find("Bow UI").GetComponent<Image>().enabled)
+            if (!GameObject.Find("Bomb UI").GetComponent<Image>().enabled && !GameObject.Find("Bow UI").GetComponent<Image>().enabled)
             {
                 GameObject.Find("Boomerang UI").GetComponent<Image>().enabled = true;
                 GameObject.Find("Player").GetComponent<Boomerang>().enabled = true; //boomerang is active once collected

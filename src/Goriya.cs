@@ -154,7 +154,7 @@ public class Goriya : MonoBehaviour
             }
             else//up-25%
             {
-                new_direction = new_direction = new Vector3(0, 1, 0);
+                new_direction = new Vector3(0, 1, 0);
                 moving = 0;
             }
         }

@@ -165,8 +165,7 @@ public class Health : MonoBehaviour
                 //determine wether to knock back horizontal or vertically
                 if (Mathf.Abs(player_pos.x - blade_trap_pos.x) > Mathf.Abs(transform.position.y - blade_trap_pos.y))
                 {
-                    Vector3 player_pos2 = transform.position;
-                    if (player_pos2.x < blade_trap_pos.x)
+                    if (transform.position.x < blade_trap_pos.x)
                     {
                         StartCoroutine("KnockedRight");
                     }
@@ -177,8 +176,7 @@ public class Health : MonoBehaviour
                 }
                 else if (Mathf.Abs(transform.position.x - blade_trap_pos.x) < Mathf.Abs(transform.position.y - blade_trap_pos.y))
                 {
-                    Vector3 player_pos2 = transform.position;
-                    if (player_pos2.y < blade_trap_pos.y)
+                    if (transform.position.y < blade_trap_pos.y)
                     {
                         StartCoroutine("KnockedUp");
                     }
@@ -210,8 +208,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -222,8 +219,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -252,8 +248,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -264,8 +259,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -295,8 +289,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -307,8 +300,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -338,8 +330,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -350,8 +341,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -381,8 +371,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -393,8 +382,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -466,8 +454,7 @@ public class Health : MonoBehaviour
                 //determine wether to knock back horizontal or vertically
                 if (Mathf.Abs(player_pos.x - blade_trap_pos.x) > Mathf.Abs(transform.position.y - blade_trap_pos.y))
                 {
-                    Vector3 player_pos2 = transform.position;
-                    if (player_pos2.x < blade_trap_pos.x)
+                    if (transform.position.x < blade_trap_pos.x)
                     {
                         StartCoroutine("KnockedRight");
                     }
@@ -478,8 +465,7 @@ public class Health : MonoBehaviour
                 }
                 else if (Mathf.Abs(transform.position.x - blade_trap_pos.x) < Mathf.Abs(transform.position.y - blade_trap_pos.y))
                 {
-                    Vector3 player_pos2 = transform.position;
-                    if (player_pos2.y < blade_trap_pos.y)
+                    if (transform.position.y < blade_trap_pos.y)
                     {
                         StartCoroutine("KnockedUp");
                     }
@@ -507,8 +493,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -519,8 +504,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -549,8 +533,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -561,8 +544,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -592,8 +574,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -604,8 +585,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -635,8 +615,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -647,8 +626,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }
@@ -678,8 +656,7 @@ public class Health : MonoBehaviour
                     //determine wether to knock back horizontal or vertically
                     if (Mathf.Abs(player.transform.position.x - enemy.transform.position.x) > Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.x > enemy.transform.position.x)
+                        if (transform.position.x > enemy.transform.position.x)
                         {
                             StartCoroutine("KnockedRight");
                         }
@@ -690,8 +667,7 @@ public class Health : MonoBehaviour
                     }
                     else if (Mathf.Abs(transform.position.x - enemy.transform.position.x) < Mathf.Abs(transform.position.y - enemy.transform.position.y))
                     {
-                        Vector3 player_pos2 = transform.position;
-                        if (player_pos2.y > enemy.transform.position.y)
+                        if (transform.position.y > enemy.transform.position.y)
                         {
                             StartCoroutine("KnockedUp");
                         }

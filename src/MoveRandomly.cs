@@ -200,7 +200,6 @@ public class MoveRandomly : MonoBehaviour
         // edge tiles still count.
         if (transform.position.x < 61.01f && transform.position.x > 48.99f && transform.position.y < 9.01f && transform.position.y > .99f)
         {
-            bool left = true;
             int enemiesLeft = 0;
             foreach (GameObject stalfo in stalfos)
             {
@@ -213,7 +212,7 @@ public class MoveRandomly : MonoBehaviour
             {
                 // The flag on the door tile makes sure this room drops its key only once, even if
                 // more enemies enter it later.
-                if (left && GameObject.Find("Tile_DOOR_RIGHT_(3,0)").GetComponent<Key30>().keyDropped30 == false)
+                if (GameObject.Find("Tile_DOOR_RIGHT_(3,0)").GetComponent<Key30>().keyDropped30 == false)
                 {
                     Instantiate(key, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z), Quaternion.identity);
                     GameObject.Find("Tile_DOOR_RIGHT_(3,0)").GetComponent<Key30>().keyDropped30 = true;
@@ -222,7 +221,6 @@ public class MoveRandomly : MonoBehaviour
         }
         else if (transform.position.x < 46.01f && transform.position.x > 32.99f && transform.position.y < 31.01f && transform.position.y > 22.99f)
         {
-            bool right = true;
             int enemiesLeft = 0;
             foreach (GameObject stalfo in stalfos)
             {
@@ -233,7 +231,7 @@ public class MoveRandomly : MonoBehaviour
             }
             if (enemiesLeft == 1)
             {
-                if (right && GameObject.Find("Tile_HOLE_1").GetComponent<Key22>().keyDropped22 == false)
+                if (GameObject.Find("Tile_HOLE_1").GetComponent<Key22>().keyDropped22 == false)
                 {
                     Instantiate(key, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z), Quaternion.identity);
                     GameObject.Find("Tile_HOLE_1").GetComponent<Key22>().keyDropped22 = true;
@@ -242,7 +240,6 @@ public class MoveRandomly : MonoBehaviour
         }
         else if (transform.position.x < 46.01f && transform.position.x > 32.99f && transform.position.y < 53.01f && transform.position.y > 44.99f)
         {
-            bool top = true;
             int enemiesLeft = 0;
             foreach (GameObject stalfo in stalfos)
             {
@@ -253,7 +250,7 @@ public class MoveRandomly : MonoBehaviour
             }
             if (enemiesLeft == 1)
             {
-                if (top && GameObject.Find("Tile_DOOR_TOP_(2,4)").GetComponent<Key24>().keyDropped24 == false)
+                if (GameObject.Find("Tile_DOOR_TOP_(2,4)").GetComponent<Key24>().keyDropped24 == false)
                 {
                     Instantiate(key, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z), Quaternion.identity);
                     GameObject.Find("Tile_DOOR_TOP_(2,4)").GetComponent<Key24>().keyDropped24 = true;

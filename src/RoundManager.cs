@@ -91,7 +91,7 @@ public class RoundManager : MonoBehaviour
         } else {
             ranGen = Random.Range(0,3);
         }
-        GameObject newZombie = (GameObject)Instantiate(zombie, spawnings[ranGen], Quaternion.identity);
+        GameObject newZombie = Instantiate(zombie, spawnings[ranGen], Quaternion.identity);
         Transform player = GameObject.Find("Player").transform;
         newZombie.GetComponent<AIPath>().target = player;
         newZombie.GetComponent<AIPath>().speed = Random.Range(1.5f, 2.5f);

@@ -57,7 +57,7 @@ public class Spike : MonoBehaviour
 
     void OnTriggerEnter (Collider other)
     {
-        if (true && tripped && waited)
+        if (tripped && waited)
         {
             // The return axis is the one with the larger offset. With an exact tie neither branch
             // runs, yet resetting is still set.
