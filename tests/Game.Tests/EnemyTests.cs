@@ -69,7 +69,7 @@ public class EnemyTests : EngineTest
         Assert.True((expected - actual).magnitude <= tolerance, $"{actual} is not {expected}");
 
     [Fact]
-    public void C6_StalfosTurnsAtWallsIsPushedBackAndTheLastInItsRoomDropsTheKey()
+    public void StalfosTurnsAtWallsIsPushedBackAndTheLastInItsRoomDropsTheKey()
     {
         Scene(40, 5).GetComponent<Sword>().up = true;
         var flag = Make("Tile_DOOR_RIGHT_(3,0)", "Untagged", 61, 5, typeof(Key30)).GetComponent<Key30>();
@@ -104,7 +104,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C6_OnlyTheLastStalfosInTheRoomDropsTheKeyAndOnlyOnce()
+    public void OnlyTheLastStalfosInTheRoomDropsTheKeyAndOnlyOnce()
     {
         Scene(40, 5);
         Make("Tile_DOOR_RIGHT_(3,0)", "Untagged", 61, 5, typeof(Key30));
@@ -124,7 +124,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C7_KeeseBouncesAwayFromAWallAndTheLastInItsRoomDropsTheKey()
+    public void KeeseBouncesAwayFromAWallAndTheLastInItsRoomDropsTheKey()
     {
         Scene(40, 5);
         var flag = Make("Tile_DOOR_LEFT_(1,0)", "Untagged", 17, 5, typeof(Key10)).GetComponent<Key10>();
@@ -149,7 +149,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C7_KeeseRestsStillAfterFourPaths()
+    public void KeeseRestsStillAfterFourPaths()
     {
         Scene(0, 0);
         Keese keese = Enemy<Keese>("Keese", 20, 15);
@@ -165,7 +165,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C7_TheLastKeeseOfTheLastRoomUnlocksItsDoor()
+    public void TheLastKeeseOfTheLastRoomUnlocksItsDoor()
     {
         Scene(0, 0);
         GameObject door = Box("Tile_KEESE_DOOR", "wall", 16.5f, 27, false, typeof(SpriteRenderer));
@@ -183,7 +183,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C6_C7_C9_TheLastTwoInARoomKilledInOneFrameStillCountAsTheLast()
+    public void TheLastTwoInARoomKilledInOneFrameStillCountAsTheLast()
     {
         Scene(0, 0);
         var key10 = Make("Tile_DOOR_LEFT_(1,0)", "Untagged", 17, 5, typeof(Key10)).GetComponent<Key10>();
@@ -209,7 +209,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C8_GelStepsOneCellPausesAndDiesToAnyWeapon()
+    public void GelStepsOneCellPausesAndDiesToAnyWeapon()
     {
         Scene(0, 0);
         Gel gel = Enemy<Gel>("Gel", 10, 10);
@@ -233,7 +233,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C9_GoriyaThrowsItsBoomerangToAWallAndBackAndTheLastShowsTheBoomerangPickup()
+    public void GoriyaThrowsItsBoomerangToAWallAndBackAndTheLastShowsTheBoomerangPickup()
     {
         Scene(40, 38).GetComponent<Sword>().up = true;
         var flag = Make("Tile_DOOR_LEFT_BOSS", "Untagged", 49, 38, typeof(Key34)).GetComponent<Key34>();
@@ -273,7 +273,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C9_APlayerBoomerangStopsAGoriyaForFourSeconds()
+    public void APlayerBoomerangStopsAGoriyaForFourSeconds()
     {
         Scene(0, 0);
         Goriya goriya = Goriya(20, 20);
@@ -296,7 +296,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C10_AHandComesOutOfTheWallBesideThePlayerCrawlsOneThreeOneAndGoesBack()
+    public void AHandComesOutOfTheWallBesideThePlayerCrawlsOneThreeOneAndGoesBack()
     {
         GameObject player = Scene(40, 8.5f);
         Transform group = Make("Wall Masters").transform;
@@ -320,7 +320,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C10_FourHitsKillAHandAndThePlayerLeavingHidesHands()
+    public void FourHitsKillAHandAndThePlayerLeavingHidesHands()
     {
         GameObject player = Scene(40, 8.5f);
         player.GetComponent<Sword>().right = true;
@@ -360,7 +360,7 @@ public class EnemyTests : EngineTest
         (float)(Math.Atan2(from.x * to.y - from.y * to.x, from.x * to.x + from.y * to.y) * 180 / Math.PI);
 
     [Fact]
-    public void C11_BossShuttlesFiresThreeFireballsAtThePlayerAndAfterSixHitsShowsTheHealthIncrease()
+    public void BossShuttlesFiresThreeFireballsAtThePlayerAndAfterSixHitsShowsTheHealthIncrease()
     {
         GameObject player = Scene(66, 47.5f);
         var spawner = Make("Tile_DOOR_BOTTOM_BOSS", "Untagged", 74, 44, typeof(SpawnAquamentas)).GetComponent<SpawnAquamentas>();
@@ -403,7 +403,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void C11_TheRoomRoarsOnEntryAndTheBossRoarStopsOnlyWhileTheBossLives()
+    public void TheRoomRoarsOnEntryAndTheBossRoarStopsOnlyWhileTheBossLives()
     {
         GameObject player = Scene(0, 0);
         var spawner = Make("Tile_DOOR_BOTTOM_BOSS", "Untagged", 0, -20, typeof(SpawnAquamentas)).GetComponent<SpawnAquamentas>();

@@ -5,7 +5,7 @@ using Xunit;
 public class OtherPartsTests : EngineTest
 {
     [Fact]
-    public void E1_ShakeMovesWithinRadiusThenPutsBack()
+    public void ShakeMovesWithinRadiusThenPutsBack()
     {
         ScreenShakeEffect.instance = null;
         var camera = Make("Main Camera", "MainCamera", 5, 5, typeof(Camera));
@@ -26,7 +26,7 @@ public class OtherPartsTests : EngineTest
     }
 
     [Fact]
-    public void E1_ASecondShakerRemovesItselfAndKeepsTheFirst()
+    public void ASecondShakerRemovesItselfAndKeepsTheFirst()
     {
         ScreenShakeEffect.instance = null;
         var first = Make("First", "Untagged", 0, 0, typeof(ScreenShakeEffect)).GetComponent<ScreenShakeEffect>();
@@ -37,7 +37,7 @@ public class OtherPartsTests : EngineTest
     }
 
     [Fact]
-    public void E2_AxesAccelerateTheBallAndCollisionsRunTheCallbacksInOrder()
+    public void AxesAccelerateTheBallAndCollisionsRunTheCallbacksInOrder()
     {
         var ball = Make("Ball", "Untagged", 0, 0, typeof(Rigidbody), typeof(BoxCollider));
         var controller = ball.AddComponent<EECS494FunBallController>();

@@ -90,7 +90,7 @@ public class PlayerStateTests : EngineTest
     }
 
     [Fact]
-    public void B7_AKeyOpensTheLockedDoorAndWithoutOneTheNextStaysShut()
+    public void AKeyOpensTheLockedDoorAndWithoutOneTheNextStaysShut()
     {
         GameObject player = StoryPlayer(0, -2);
         player.GetComponent<Inventory>().add_key(1);
@@ -109,7 +109,7 @@ public class PlayerStateTests : EngineTest
     }
 
     [Fact]
-    public void B8_TriforceShowsFlashesAndTouchingItWinsTheGame()
+    public void TriforceShowsFlashesAndTouchingItWinsTheGame()
     {
         GameObject player = StoryPlayer();
         Box("Triforce Room", "Untagged", 0, 0, true, typeof(SpawnTriforce));
@@ -140,7 +140,7 @@ public class PlayerStateTests : EngineTest
     }
 
     [Fact]
-    public void B9_AHitCostsALifeKnocksBackFlashesAndStayingHitsAgainUntilGameOver()
+    public void AHitCostsALifeKnocksBackFlashesAndStayingHitsAgainUntilGameOver()
     {
         GameObject player = StoryPlayer();
         var inv = player.GetComponent<Inventory>();
@@ -171,7 +171,7 @@ public class PlayerStateTests : EngineTest
     }
 
     [Fact]
-    public void B9_EachHarmfulTagCostsOneLifeAndAHarmlessBoomerangNone()
+    public void EachHarmfulTagCostsOneLifeAndAHarmlessBoomerangNone()
     {
         GameObject player = StoryPlayer();
         var inv = player.GetComponent<Inventory>();
@@ -197,7 +197,7 @@ public class PlayerStateTests : EngineTest
     }
 
     [Fact]
-    public void B9_AWallMasterCarriesThePlayerAndDropsItAtTheEntranceOnceGone()
+    public void AWallMasterCarriesThePlayerAndDropsItAtTheEntranceOnceGone()
     {
         GameObject player = StoryPlayer(39.5f, 20);
         GameObject wall = Make("Top_Collider", "Untagged", 39.5f, 21);
@@ -221,7 +221,7 @@ public class PlayerStateTests : EngineTest
     private static readonly string[] Counters = { "Rupee_Text", "Key_Text", "Bomb_Text", "Health_Text", "Life_Ticker" };
 
     [Fact]
-    public void B10_HudCountersFollowTheInventory()
+    public void HudCountersFollowTheInventory()
     {
         StoryPlayer();
         EngineHost.Step();
@@ -233,7 +233,7 @@ public class PlayerStateTests : EngineTest
     }
 
     [Fact]
-    public void B11_PauseMenuSelectsAWeaponAndEquipsItOnTheWayBack()
+    public void PauseMenuSelectsAWeaponAndEquipsItOnTheWayBack()
     {
         GameObject player = StoryPlayer();
         player.GetComponent<Inventory>().add_bomb(4);
@@ -271,7 +271,7 @@ public class PlayerStateTests : EngineTest
     }
 
     [Fact]
-    public void B12_SpaceEasesTheHudOffToTheLeftAndBack()
+    public void SpaceEasesTheHudOffToTheLeftAndBack()
     {
         StoryPlayer();
         GameObject hud = Make("HUD");
@@ -289,7 +289,7 @@ public class PlayerStateTests : EngineTest
     }
 
     [Fact]
-    public void B13_KeyOneTopsUpTheCountsAndAgainRestoresThem()
+    public void KeyOneTopsUpTheCountsAndAgainRestoresThem()
     {
         GameObject player = StoryPlayer();
         var inv = player.GetComponent<Inventory>();

@@ -30,7 +30,7 @@ public class PlayerWeaponTests : EngineTest
     private static bool ImageShown(string name) => GameObject.Find(name).GetComponent<Image>().enabled;
 
     [Fact]
-    public void B1_ArrowKeysMoveAtFourUnitsASecondOnHalfTiles()
+    public void ArrowKeysMoveAtFourUnitsASecondOnHalfTiles()
     {
         GameObject player = StoryPlayer(2.3f, 3.45f);
         var move = player.GetComponent<ArrowKeyMovement>();
@@ -57,7 +57,7 @@ public class PlayerWeaponTests : EngineTest
     }
 
     [Fact]
-    public void B2_SwordBeamAtFullLifeExplodesOnAWallBelowItTheBladeIsRemoved()
+    public void SwordBeamAtFullLifeExplodesOnAWallBelowItTheBladeIsRemoved()
     {
         GameObject player = StoryPlayer(0, 0);
         var sword = player.GetComponent<Sword>();
@@ -115,7 +115,7 @@ public class PlayerWeaponTests : EngineTest
     }
 
     [Fact]
-    public void B3_BowShootsForOneRupeeAtMostOnceASecond()
+    public void BowShootsForOneRupeeAtMostOnceASecond()
     {
         GameObject player = StoryPlayer(0, 0);
         var inventory = player.GetComponent<Inventory>();
@@ -149,7 +149,7 @@ public class PlayerWeaponTests : EngineTest
     }
 
     [Fact]
-    public void B4_BoomerangCollectsOnTheWayTurnsAndComesBack()
+    public void BoomerangCollectsOnTheWayTurnsAndComesBack()
     {
         GameObject player = StoryPlayer(0, 0);
         var boomerang = player.GetComponent<Boomerang>();
@@ -186,7 +186,7 @@ public class PlayerWeaponTests : EngineTest
     }
 
     [Fact]
-    public void B5_BombBlastsOpenCrackedWallsAndTheLastBombUnequips()
+    public void BombBlastsOpenCrackedWallsAndTheLastBombUnequips()
     {
         GameObject player = StoryPlayer(0, 0);
         var bombs = player.GetComponent<Bomb>();
@@ -235,7 +235,7 @@ public class PlayerWeaponTests : EngineTest
     }
 
     [Fact]
-    public void B6_PickupsOnTheWayFillTheInventory()
+    public void PickupsOnTheWayFillTheInventory()
     {
         GameObject player = StoryPlayer(0, 0);
         var inventory = player.GetComponent<Inventory>();
@@ -270,7 +270,7 @@ public class PlayerWeaponTests : EngineTest
     }
 
     [Fact]
-    public void B6_AHeartStopsAtTheMaxHealthTheHeartContainerRaised()
+    public void AHeartStopsAtTheMaxHealthTheHeartContainerRaised()
     {
         GameObject player = StoryPlayer(0, 0);
         var inventory = player.GetComponent<Inventory>();

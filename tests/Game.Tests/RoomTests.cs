@@ -7,7 +7,7 @@ using Xunit;
 public class RoomTests : EngineTest
 {
     [Fact]
-    public void C1_DoorsScrollTheCameraOneRoomAndWalkThePlayerThrough()
+    public void DoorsScrollTheCameraOneRoomAndWalkThePlayerThrough()
     {
         var cam = MainCamera(0, 0);
         var player = Player(0, 0);
@@ -37,7 +37,7 @@ public class RoomTests : EngineTest
     }
 
     [Fact]
-    public void C2_BowRoomFadesMovesPlayerAndCameraResetsTheBlockAndFadesBack()
+    public void BowRoomFadesMovesPlayerAndCameraResetsTheBlockAndFadesBack()
     {
         var cam = MainCamera(10, 44);
         var player = Player(24, 50);
@@ -71,7 +71,7 @@ public class RoomTests : EngineTest
     }
 
     [Fact]
-    public void C2_ChestRoomDropsTwoBlueRupeesAndSealsTheHoleBehind()
+    public void ChestRoomDropsTwoBlueRupeesAndSealsTheHoleBehind()
     {
         var cam = MainCamera(39.5f, 5);
         var player = Player(39, 9);
@@ -96,7 +96,7 @@ public class RoomTests : EngineTest
     }
 
     [Fact]
-    public void C2_KeeseRoomDoorLocksBehindThePlayerUntilItsLastKeeseDies()
+    public void KeeseRoomDoorLocksBehindThePlayerUntilItsLastKeeseDies()
     {
         var cam = MainCamera(39.5f, 27);
         var player = Player(34, 27);
@@ -144,7 +144,7 @@ public class RoomTests : EngineTest
     }
 
     [Fact]
-    public void C3_BlockMovesOneTileAwayOnceAndOpensTheSecretDoorOnlyWithoutGels()
+    public void BlockMovesOneTileAwayOnceAndOpensTheSecretDoorOnlyWithoutGels()
     {
         MainCamera(24, 38);
         Player(24, 36);
@@ -169,7 +169,7 @@ public class RoomTests : EngineTest
     }
 
     [Fact]
-    public void C3_OldManFiresAndLettersAppearThenTheRoomResets()
+    public void OldManFiresAndLettersAppearThenTheRoomResets()
     {
         MainCamera(0, 0);
         var player = Player(0, -5);
@@ -207,7 +207,7 @@ public class RoomTests : EngineTest
     }
 
     [Fact]
-    public void C4_SensorLaunchesTheTrapAtThePlayerThenItReturnsAndResets()
+    public void SensorLaunchesTheTrapAtThePlayerThenItReturnsAndResets()
     {
         var player = Player(5, 0);
         var trap = Make("Blade Trap", "BladeTrap", 0, 0, typeof(Rigidbody), typeof(Spike));
@@ -243,7 +243,7 @@ public class RoomTests : EngineTest
     }
 
     [Fact]
-    public void C5_KeeseRoomSpawnsOnceHidesOnLeavingAndRevivesOnlyItsOwnKeese()
+    public void KeeseRoomSpawnsOnceHidesOnLeavingAndRevivesOnlyItsOwnKeese()
     {
         var player = Player(0, 0);
         Make("Tile_HOLE_2", "Untagged", 55, 20, typeof(KeeseSpawned));
@@ -269,7 +269,7 @@ public class RoomTests : EngineTest
     }
 
     [Fact]
-    public void C5_KeyComesOnceGelsComeOnEveryEntryAndTheBossUntilItIsDead()
+    public void KeyComesOnceGelsComeOnEveryEntryAndTheBossUntilItIsDead()
     {
         var player = Player(0, 0);
         var keyRoom = Box("Tile_DOOR_LEFT_BOSS", "Untagged", 70, 35, true, typeof(Key34));
@@ -278,7 +278,7 @@ public class RoomTests : EngineTest
         var gelRoom = Box("Gel Room", "Untagged", 8, 20, true, typeof(SpawnInfiniteGels));
         gelRoom.GetComponent<SpawnInfiniteGels>().gel = Enemy(EngineHost.Prefab("Gel"), "Gel", 0, 0, typeof(Gel)).GetComponent<Rigidbody>();
         var bossRoom = Box("Tile_DOOR_BOTTOM_BOSS", "Untagged", 74, 44, true, typeof(SpawnAquamentas)).GetComponent<SpawnAquamentas>();
-        // The boss as far as these scripts look it up (its own scripts are C11's).
+        // The boss as far as these scripts look it up (its own scripts are tested with the enemies).
         bossRoom.aquamentas = Enemy(EngineHost.Prefab("Aquamentas"), "Aquamentas", 0, 0).GetComponent<Rigidbody>();
         var bossExit = Box("Boss Room Exit", "Untagged", 74, 40, true, typeof(DespawnAquamentas));
 

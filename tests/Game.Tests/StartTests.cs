@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests : EngineTest
 {
     [Fact]
-    public void A1_MainMenuCyclesThenSelectsSurvival()
+    public void MainMenuCyclesThenSelectsSurvival()
     {
         GameObject board = MainMenu.Build();
         GameObject heart = GameObject.Find("Select Heart"), wave1 = GameObject.Find("Wave 1"), crest = GameObject.Find("Cresting Wave");
@@ -39,7 +39,7 @@ public class StartTests : EngineTest
     }
 
     [Fact]
-    public void A1_ReturnOnTheFirstSpotLoadsStoryMode()
+    public void ReturnOnTheFirstSpotLoadsStoryMode()
     {
         MainMenu.Build();
         EngineHost.Press(KeyCode.Return);
@@ -50,7 +50,7 @@ public class StartTests : EngineTest
     }
 
     [Fact]
-    public void A2_StoryOpeningWalksInSealsTheEntranceAndHandsOverControl()
+    public void StoryOpeningWalksInSealsTheEntranceAndHandsOverControl()
     {
         var camera = Make("Main Camera", "MainCamera", 0, 0, typeof(Camera));
         camera.AddComponent<AudioSource>().clip = new AudioClip("music");

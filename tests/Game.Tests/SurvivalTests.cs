@@ -121,7 +121,7 @@ public class SurvivalTests : EngineTest
     private static bool Shows(string name) => GameObject.Find(name).GetComponent<Image>().enabled;
 
     [Fact]
-    public void A3_SurvivalOpeningWalksInSealsTheEntranceAndScansTheGrid()
+    public void SurvivalOpeningWalksInSealsTheEntranceAndScansTheGrid()
     {
         GameObject player = Player(0, -5);
         player.GetComponent<Collider>().enabled = false;
@@ -141,7 +141,7 @@ public class SurvivalTests : EngineTest
     }
 
     [Fact]
-    public void D1_RoundsSpawnAtTheOpenSpawnPointsChaseCountDownAndBringNukes()
+    public void RoundsSpawnAtTheOpenSpawnPointsChaseCountDownAndBringNukes()
     {
         GameObject player = Player(5, 16);
         player.GetComponent<Inventory>().add_Life(94); // outlasts the zombies' hits
@@ -199,7 +199,7 @@ public class SurvivalTests : EngineTest
     }
 
     [Fact]
-    public void D2_ZombieWalksAroundAWallTakesHitsFreezesAndDropsByRoll()
+    public void ZombieWalksAroundAWallTakesHitsFreezesAndDropsByRoll()
     {
         Make("Main Camera", "MainCamera", 0, 0, typeof(Camera));
         Make("Sword2 UI", "Untagged", 0, 0, typeof(Image)).GetComponent<Image>().enabled = false;
@@ -242,7 +242,7 @@ public class SurvivalTests : EngineTest
     }
 
     [Fact]
-    public void D3_NukeBurnsEveryZombieATenthOfASecondApart()
+    public void NukeBurnsEveryZombieATenthOfASecondApart()
     {
         Player(0, 0);
         var nuke = Box("Nuke", "Untagged", 0, 0, true, typeof(Nuke)).GetComponent<Nuke>();
@@ -267,7 +267,7 @@ public class SurvivalTests : EngineTest
     }
 
     [Fact]
-    public void D4_PickupsPotionAndCheatsChangeTheStock()
+    public void PickupsPotionAndCheatsChangeTheStock()
     {
         GameObject player = Player(0, 0);
         var inv = player.GetComponent<Inventory>();
@@ -301,7 +301,7 @@ public class SurvivalTests : EngineTest
     }
 
     [Fact]
-    public void D5_MysteryBoxBobsChargesSpinsGrantsAndMovesOnTheFourth()
+    public void MysteryBoxBobsChargesSpinsGrantsAndMovesOnTheFourth()
     {
         GameObject player = Player(0, -3);
         var inv = player.GetComponent<Inventory>();
@@ -341,7 +341,7 @@ public class SurvivalTests : EngineTest
     }
 
     [Fact]
-    public void D6_BuyingTheDoorLetsTheZombieThroughAndTheSwordClearsRubble()
+    public void BuyingTheDoorLetsTheZombieThroughAndTheSwordClearsRubble()
     {
         GameObject player = Player(4, 0);
         var inv = player.GetComponent<Inventory>();
@@ -377,7 +377,7 @@ public class SurvivalTests : EngineTest
     }
 
     [Fact]
-    public void D5_D6_ShiftWithFewerThanTenRupeesBuysNothing()
+    public void ShiftWithFewerThanTenRupeesBuysNothing()
     {
         GameObject player = Player(4, 0);
         var inv = player.GetComponent<Inventory>();
@@ -394,7 +394,7 @@ public class SurvivalTests : EngineTest
     }
 
     [Fact]
-    public void D7_SurvivalDoorsPanTheCameraAndWalkThePlayerThrough()
+    public void SurvivalDoorsPanTheCameraAndWalkThePlayerThrough()
     {
         GameObject player = Player(0, 0);
         GameObject cam = GameObject.Find("Main Camera");
