@@ -5,7 +5,7 @@ using Xunit;
 // The engine stand-in keeps its state in static fields, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts from a fresh engine and builds the objects its job looks up.</summary>
+/// <summary>Each test starts from a fresh engine and builds the objects its scripts look up.</summary>
 public abstract class EngineTest : IDisposable
 {
     protected EngineTest() { EngineHost.Reset(); }

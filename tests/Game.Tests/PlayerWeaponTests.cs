@@ -5,7 +5,7 @@ using Xunit;
 
 public class PlayerWeaponTests : EngineTest
 {
-    /// <summary>The story Player with the parts these jobs use; Bow, Bomb and Boomerang wait to be equipped.</summary>
+    /// <summary>The story Player with the parts these tests use; Bow, Bomb and Boomerang wait to be equipped.</summary>
     private static GameObject StoryPlayer(float x, float y)
     {
         Make("Main Camera", "MainCamera", 0, 0, typeof(Camera), typeof(AudioSource));
